@@ -1,0 +1,15 @@
+using UnityEngine;
+
+public class CFX_Demo_RandomDir:MonoBehaviour {
+    public Vector3 min=new Vector3(0,0,0);
+    public Vector3 max=new Vector3(0,360,0);
+
+    /// <summary>
+    /// Each axis is drawn independently between min and max; the defaults vary only Y, from 0 to
+    /// 360 degrees.
+    /// </summary>
+    void Start() {
+        //随机发射方向
+        transform.eulerAngles=new Vector3(Random.Range(min.x, max.x), Random.Range(min.y, max.y), Random.Range(min.z, max.z));
+    }
+}
