@@ -29,6 +29,15 @@ public class AdsController : MonoBehaviour {
     void Start()
     {
         _ads = this;
+        ConsoliAds.onRewardedVideoAdCompletedEvent += RewardedVideoCompleted;
+    }
+
+    /// <summary>
+    /// Hands a watched rewarded video on to SelectionScreen, which grants the doctor.
+    /// </summary>
+    void RewardedVideoCompleted()
+    {
+        SelectionScreen.videoResult = "Shown";
     }
 
     /// <summary>
