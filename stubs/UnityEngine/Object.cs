@@ -122,7 +122,7 @@ namespace UnityEngine
         {
             bool received = false;
             foreach (MonoBehaviour s in GetComponents<MonoBehaviour>())
-                received |= Engine.Call(s, methodName, value, true);
+                received |= Engine.Call(s, methodName, value, value != null);
             if (!received) Debug.Log("SendMessage " + methodName + " has no receiver on " + name);
         }
     }
