@@ -92,7 +92,8 @@ public class HeartRepairTests : GameTest
             tray.tween.enabled = false;
             man = Add<HER_SubManager>("Manager", popup.transform, 900, 900);
             Transform left = (man.leftTools = Scenes.Obj("LeftTools", popup.transform)).transform;
-            // The tools first: a tool's box comes before its spots' in the trigger pass.
+            // The tools first, so a tool's box comes first in the trigger pass: the syringe and its spot
+            // each switch their own box off on entry, and a box switched off gets no further call.
             laser = Add<HER_Laser>("LaserFatBurner", left, -600, -300);
             syringe = Add<HER_InjectionToolDrag>("InjectionTool", left, -600, -200);
             syringe.canMove = false;
@@ -218,6 +219,7 @@ public class HeartRepairTests : GameTest
         Press(paddles[0], At(pads[0]), 0.6f);
         Press(paddles[1], At(pads[1]), 0.5f);
         Assert.True(man.imgOfElectricShock.enabled);
+        Assert.Contains(man.imgOfElectricShock.sprite, man.shockSprites);
         Host.Run(3.2f);
         Assert.False(man.imgOfElectricShock.enabled);
         Sprite beat = man.imgHeart.sprite;
