@@ -133,7 +133,7 @@ namespace UnityEngine
                 string message = touching.ContainsKey(pair.Key) ? "OnTriggerStay2D" : "OnTriggerEnter2D";
                 if (!On(pair.Value[0]) || !On(pair.Value[1])) continue;
                 Send(pair.Value[0], message, pair.Value[1]);
-                if (On(pair.Value[0]) && On(pair.Value[1])) Send(pair.Value[1], message, pair.Value[0]);
+                Send(pair.Value[1], message, pair.Value[0]);
             }
             touching = now;
         }
