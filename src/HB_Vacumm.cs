@@ -116,7 +116,7 @@ public class HB_Vacumm : MonoBehaviour
 		{
 		
 				// Leaving early resets the hold to 5 s, longer than the first 3 s.
-				if (collider.tag == "VaccumColliderTag" && timer > 0f) {
+				if (collider.tag == "VaccumColliderTag" && isStartTimer) {
 						collider.GetComponent<TweenRotation> ().enabled = false;
 						isStartTimer = false;
 						timer = 5f;
