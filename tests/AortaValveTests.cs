@@ -6,7 +6,7 @@ using Xunit;
 public class AortaValveTests : GameTest
 {
     static readonly string[] Names = { "bottomSpray", "bottomClip", "bottomScissor", "bottomTweezer", "bottomNewPipe", "needle", "dropper" };
-    GameObject popup, valve, oldValve, sideTray, hint;
+    GameObject popup, valve, oldValve, sideTray;
     GameObject[] tools = new GameObject[7], clips, stitches = new GameObject[5];
     VALVE_Tools vt;
     HS_Tools hs;
@@ -63,7 +63,7 @@ public class AortaValveTests : GameTest
             vt.tools = tools;
             vt.leftTools = O("leftTools", P, -800);
             vt.rightTools = O("rightTools", P, 800);
-            vt.hints = new[] { hint = O("hint", P, 0, 0, false) };
+            vt.hints = new[] { O("hint", P, 0, 0, false) };
             vt.ToolEnableParticle = Ps("enable", P);
             vt.FinishParticles = Ps("finish", P);
             Box(valve = O("damagedValve", P), 100);
