@@ -35,7 +35,6 @@ namespace UnityEngine
         public static float Distance(Vector3 a, Vector3 b) { return (a - b).magnitude; }
         public static Vector3 Scale(Vector3 a, Vector3 b) { return new Vector3(a.x * b.x, a.y * b.y, a.z * b.z); }
         public void Scale(Vector3 scale) { x *= scale.x; y *= scale.y; z *= scale.z; }
-        public static Vector3 LerpUnclamped(Vector3 a, Vector3 b, float t) { return a + (b - a) * t; }
         public static Vector3 operator +(Vector3 a, Vector3 b) { return new Vector3(a.x + b.x, a.y + b.y, a.z + b.z); }
         public static Vector3 operator -(Vector3 a, Vector3 b) { return new Vector3(a.x - b.x, a.y - b.y, a.z - b.z); }
         public static Vector3 operator -(Vector3 a) { return new Vector3(-a.x, -a.y, -a.z); }
@@ -145,23 +144,9 @@ namespace UnityEngine
 
     public static class Mathf
     {
-        public const float PI = (float)Math.PI;
-        public static float Abs(float f) { return Math.Abs(f); }
-        public static float Sin(float f) { return (float)Math.Sin(f); }
-        public static float Cos(float f) { return (float)Math.Cos(f); }
-        public static float Sqrt(float f) { return (float)Math.Sqrt(f); }
-        public static float Pow(float f, float p) { return (float)Math.Pow(f, p); }
-        public static float Min(float a, float b) { return Math.Min(a, b); }
         public static float Max(float a, float b) { return Math.Max(a, b); }
-        public static float Clamp(float v, float min, float max) { return Math.Max(min, Math.Min(max, v)); }
-        public static float Clamp01(float v) { return Clamp(v, 0, 1); }
+        public static float Clamp01(float v) { return Math.Max(0, Math.Min(1, v)); }
         public static int FloorToInt(float f) { return (int)Math.Floor(f); }
-        public static float Repeat(float t, float length) { return Clamp(t - (float)Math.Floor(t / length) * length, 0, length); }
-        public static float DeltaAngle(float current, float target)
-        {
-            float d = Repeat(target - current, 360);
-            return d > 180 ? d - 360 : d;
-        }
         public static float LerpUnclamped(float a, float b, float t) { return a + (b - a) * t; }
     }
 
