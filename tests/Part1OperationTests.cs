@@ -200,6 +200,8 @@ public class Part1OperationTests : GameTest
         tweezers.EndDrag();
         Host.Run(2.5f);
         Assert.StartsWith("WELL DONE!", pop.popupText.text);
+        Assert.Equal(Vector3.one, pop.popup.transform.localScale);
+        Assert.Equal(TrayAt + new Vector3(500, 0, 0), tray.transform.position);
         Assert.True(g.GameplayEndParticles.activeSelf);
         Assert.Equal("20", xp.XPtext.text);
         Assert.Equal(20, MyUtils.GetInt(MyConstants.XP));
@@ -308,5 +310,76 @@ public class Part1OperationTests : GameTest
         Transform gel = spots["gel"][0].transform;
         Assert.Equal(gel.GetComponent<Image>().color.a, gel.parent.GetChild(0).GetComponent<Image>().color.a, 3);
         Assert.Empty(Host.Errors);
+    }
+
+    [Fact]
+    public void TheGelTubeAndTheSyringeCountOneSpotPerDropAndUnlockAfterTheirLast()
+    {
+        Scene(100, "gel", "syringe");
+        Unlock();
+        MoveTool tube = tools[0], syringe = tools[1];
+        var piston = syringe.GetComponent<InjectionCollision>().piston;
+        foreach (GameObject spot in spots["GellCollider"])
+        {
+            Assert.Equal("Untagged", syringe.tag);
+            tube.BeingDrag();
+            DragTo(tube, spot.transform.position);
+            Assert.Equal("Untagged", tube.tag);
+            Assert.Equal(spot.transform, tube.transform.parent);
+            Assert.False(spot.GetComponent<BoxCollider2D>().enabled);
+            tube.EndDrag();
+            Host.Run(1.7f);
+            Assert.True(spot.GetComponent<Animation>().IsPlaying("GelAnimation"));
+        }
+        Assert.Equal(2, tube.GetComponent<GellCollision>().currentCollision);
+        HintDone(1);
+        Assert.Equal("MoveTool", syringe.tag);
+        Assert.Equal("Untagged", tube.tag);
+        Assert.Equal(new Vector3(-500, -300, 0), tube.transform.position);
+
+        GameObject one = spots["InjectionCollider"][0];
+        syringe.BeingDrag();
+        DragTo(syringe, one.transform.position);
+        Assert.Equal("MoveTool", piston.tag);
+        Assert.True(syringe.GetComponent<InjectionCollision>().tapTrigger.activeSelf);
+        syringe.EndDrag();
+        var inj = syringe.GetComponent<InjectionCollision>();
+        inj.TapInjection();
+        inj.TapInjection();
+        Host.Run(2);
+        Assert.Equal(1, inj.currentCollision);
+        Assert.Equal("MoveTool", syringe.tag);
+        Assert.Equal(1, g.toolNo);
+        Assert.Equal("", pop.popupText.text);
+        syringe.BeingDrag();
+        DragTo(syringe, one.transform.position, 3);
+        Assert.Equal("Untagged", piston.tag);
+        DragTo(syringe, spots["InjectionCollider"][1].transform.position);
+        inj.TapInjection();
+        Host.Run(4);
+        Assert.Equal(2, inj.currentCollision);
+        Assert.StartsWith("WELL DONE!", pop.popupText.text);
+        Assert.Empty(Host.Errors);
+    }
+
+    [Fact]
+    public void TheTimerAtZeroShowsOutOfTimeOnceStopsAndCancelLeavesForSelection()
+    {
+        Scene(2, "cotton");
+        Host.Run(1.05f);
+        Assert.Equal(1, top.timer);
+        Assert.Equal(0.5f, top.timeBar.fillAmount, 3);
+        Host.Run(0.9f);
+        Assert.Equal("", pop.popupText.text);
+        Host.Run(1);
+        Assert.StartsWith("OUT OF TIME!", pop.popupText.text);
+        Assert.False(top.runTimer);
+        Assert.Equal(0f, top.timeBar.fillAmount, 3);
+        top.runTimer = true;
+        Host.Run(2);
+        Assert.True(top.runTimer);
+        pop.Cancel();
+        Host.Run(1.5f);
+        Assert.Equal("SelectionScreen", SceneManager.GetActiveScene().name);
     }
 }
