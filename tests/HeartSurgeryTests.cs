@@ -20,11 +20,11 @@ public partial class HeartSurgeryTests : GameTest
 
     GameObject Sp(GameObject row, int k) { return spot[row.name + k]; }
 
-    /// <summary>Points at the spot, calls the named drag handler and runs a frame (the trigger pass).</summary>
-    static void Move(GameObject g, GameObject at, string drag = "Drag")
+    /// <summary>Points at the spot, calls the object's Drag and runs a frame (the trigger pass).</summary>
+    static void Move(GameObject g, GameObject at)
     {
         PointAt(At(at));
-        g.SendMessage(drag);
+        g.SendMessage("Drag");
         Host.Frame();
     }
 
