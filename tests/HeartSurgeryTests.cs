@@ -188,7 +188,7 @@ public partial class HeartSurgeryTests : GameTest
         Drop(tool[6], Sp(pliers, 0));
         for (int k = 1; k < 11; k++)
         {
-            Host.Run(1.2f);
+            Host.Run(1.7f);
             Assert.Equal("Untagged", skeleton.tag);
             Move(tool[6], Sp(pliers, k));
         }
