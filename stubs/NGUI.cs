@@ -39,7 +39,7 @@ public abstract class UITweener : MonoBehaviour
 		{
 			if (mFactor >= 1f || mFactor <= 0f)
 			{
-				mFactor = Clamp01(mFactor);
+				mFactor = Mathf.Clamp01(mFactor);
 				OnUpdate(mFactor);
 				enabled = false;
 				return;
@@ -49,7 +49,7 @@ public abstract class UITweener : MonoBehaviour
 		{
 			if (mFactor > 1f) mFactor -= 1f;
 			else if (mFactor < 0f) mFactor += 1f;
-			mFactor = Clamp01(mFactor);
+			mFactor = Mathf.Clamp01(mFactor);
 		}
 		else
 		{
@@ -64,7 +64,7 @@ public abstract class UITweener : MonoBehaviour
 				mFactor = -mFactor;
 				mDirection = 1f;
 			}
-			mFactor = Clamp01(mFactor);
+			mFactor = Mathf.Clamp01(mFactor);
 		}
 
 		OnUpdate(mFactor);
@@ -73,15 +73,6 @@ public abstract class UITweener : MonoBehaviour
 	/// <summary>Applies the value at factor t (0 = from, 1 = to).</summary>
 	protected abstract void OnUpdate (float t);
 
-	protected static Vector3 Lerp (Vector3 a, Vector3 b, float t)
-	{
-		return new Vector3(a.x + (b.x - a.x) * t, a.y + (b.y - a.y) * t, a.z + (b.z - a.z) * t);
-	}
-
-	static float Clamp01 (float v)
-	{
-		return v < 0f ? 0f : (v > 1f ? 1f : v);
-	}
 }
 
 /// <summary>Tweens transform.localScale.</summary>
@@ -90,7 +81,7 @@ public class TweenScale : UITweener
 	public Vector3 from = new Vector3(1f, 1f, 1f);
 	public Vector3 to = new Vector3(1f, 1f, 1f);
 
-	protected override void OnUpdate (float t) { transform.localScale = Lerp(from, to, t); }
+	protected override void OnUpdate (float t) { transform.localScale = Vector3.LerpUnclamped(from, to, t); }
 }
 
 /// <summary>Tweens transform.localPosition.</summary>
@@ -99,7 +90,7 @@ public class TweenPosition : UITweener
 	public Vector3 from;
 	public Vector3 to;
 
-	protected override void OnUpdate (float t) { transform.localPosition = Lerp(from, to, t); }
+	protected override void OnUpdate (float t) { transform.localPosition = Vector3.LerpUnclamped(from, to, t); }
 }
 
 /// <summary>Tweens transform.localEulerAngles.</summary>
@@ -108,7 +99,7 @@ public class TweenRotation : UITweener
 	public Vector3 from;
 	public Vector3 to;
 
-	protected override void OnUpdate (float t) { transform.localEulerAngles = Lerp(from, to, t); }
+	protected override void OnUpdate (float t) { transform.localEulerAngles = Vector3.LerpUnclamped(from, to, t); }
 }
 
 /// <summary>Wraps a no-argument callback so it can sit in a list such as UIPopupList.onChange.</summary>

@@ -85,12 +85,12 @@ public class iTween : MonoBehaviour
 		{
 			// Back and forth until something destroys the tween.
 			float cycle = t - 2f * MathF.Floor(t / 2f);
-			Apply(Lerp(from, path, Ease(cycle <= 1f ? cycle : 2f - cycle)));
+			Apply(Vector3.LerpUnclamped(from, path, Ease(cycle <= 1f ? cycle : 2f - cycle)));
 			return;
 		}
 		if (t < 1f)
 		{
-			Apply(Lerp(from, path, Ease(t)));
+			Apply(Vector3.LerpUnclamped(from, path, Ease(t)));
 			return;
 		}
 
@@ -162,11 +162,6 @@ public class iTween : MonoBehaviour
 			if (isLocal) transform.localEulerAngles = value;
 			else transform.eulerAngles = value;
 		}
-	}
-
-	static Vector3 Lerp(Vector3 a, Vector3 b, float t)
-	{
-		return new Vector3(a.x + (b.x - a.x) * t, a.y + (b.y - a.y) * t, a.z + (b.z - a.z) * t);
 	}
 
 	// Shortest signed difference from one angle to another, in (-180, 180].
