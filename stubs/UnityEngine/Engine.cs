@@ -234,7 +234,7 @@ namespace UnityEngine
             foreach (Coroutine c in coroutines.ToArray())
                 if (coroutines.Contains(c) && c.resumeFrame <= frame && Time.timeD + Epsilon >= c.resumeAt) Step(c);
 
-            foreach (MonoBehaviour s in Scripts())
+            foreach (MonoBehaviour s in scripts)
                 if (s.started && Live(s)) Call(s, "LateUpdate");
             Physics2D.Step();
             CanvasRenderer.Advance();
