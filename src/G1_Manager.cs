@@ -60,7 +60,8 @@ public class G1_Manager : MonoBehaviour {
 
 	public void EnableTool(){
 		// toolNo is the last unlocked index; it is pre-incremented, so the first call unlocks
-		// tools[toolNo + 1].
+		// tools[toolNo + 1]. finished is the tool this call follows, the last one included.
+		int finished = toolNo;
 		if (toolNo != tools.Length-1) {
 			toolNo++;
 			tools [toolNo].tag = "MoveTool";
@@ -81,11 +82,11 @@ public class G1_Manager : MonoBehaviour {
 			Invoke ("GameplayEnd",1f);
 		}
 
-		// Every call after the first marks the previous tool done: bar reset, star shown, XP
+		// Every call after the first marks the finished tool done: bar reset, star shown, XP
 		// gained.
 		if (toolNo != 0) {
 			ToolBar.instance.Invoke ("ResetBar", 0.8f);
-			iTween.ScaleTo (tools [toolNo - 1].transform.parent.FindChild ("star").gameObject, iTween.Hash ("scale",new Vector3(1f,1f,1f),"time",.5f,"islocal",true,"easetype",iTween.EaseType.easeOutBack,"delay",1));
+			iTween.ScaleTo (tools [finished].transform.parent.FindChild ("star").gameObject, iTween.Hash ("scale",new Vector3(1f,1f,1f),"time",.5f,"islocal",true,"easetype",iTween.EaseType.easeOutBack,"delay",1));
 			XP.instance.IncreaseXP ();
 		}
 	}

@@ -98,9 +98,9 @@ public class HB_Dropper : MonoBehaviour
 				iTween.MoveTo (gameObject, iTween.Hash ("position", new Vector3 (0, 0, 0), "time", 0.25f, "islocal", true));
 				Invoke ("ChangeImages", 0.25f);
 				drop.transform.localScale = Vector3.zero;
-				// Restores the drop's hidden start state for the next use.
+				// Restores the drop's start place and alpha for the next drip; scale 0 hides it until then.
 				drop.transform.localPosition = new Vector3 (-54f, -74f, 0);
-				drop.GetComponent<Image> ().CrossFadeAlpha (0f, 1f, false);
+				drop.GetComponent<Image> ().CrossFadeAlpha (1f, 0f, false);
 				// Fixed at 2 here, not read from HB_PopupInfo like the other tools.
 				if (collision_no == 2) {
 						_toolsManager.ToolBack (gameObject);

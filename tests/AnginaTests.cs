@@ -186,7 +186,9 @@ public class AnginaTests : GameTest
             dropper.DropperPress();
             Assert.True(dropper.transform.GetChild(0).GetChild(0).GetComponent<Image>().enabled);
             dropper.DropperUnpress();
-            Host.Run(1.2f);
+            Host.Run(0.3f);
+            Assert.Equal(1f, dropper.transform.GetChild(0).GetChild(1).GetComponent<Image>().canvasRenderer.GetAlpha(), 2);
+            Host.Run(0.9f);
             Assert.Equal(0f, spots[i].GetComponent<Image>().canvasRenderer.GetAlpha(), 3);
         }
         Assert.Equal("Untagged", dropper.tag);

@@ -203,6 +203,7 @@ public class Part1OperationTests : GameTest
         Assert.Equal(Vector3.one, pop.popup.transform.localScale);
         Assert.Equal(TrayAt + new Vector3(500, 0, 0), tray.transform.position);
         Assert.True(g.GameplayEndParticles.activeSelf);
+        Assert.Equal(Vector3.one, tweezers.transform.parent.Find("star").localScale);
         Assert.Equal("20", xp.XPtext.text);
         Assert.Equal(20, MyUtils.GetInt(MyConstants.XP));
         pop.Cancel();
