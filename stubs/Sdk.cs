@@ -3,7 +3,6 @@ using System;
 using System.Collections.Generic;
 using System.Reflection;
 using UnityEngine;
-using UnityEngine.Advertisements;
 
 /// <summary>
 /// Ad mediation stand-in. Shows nothing; writes the placement asked on the console and records it
@@ -37,9 +36,7 @@ public class ConsoliAds
 	{
 		Debug.Log("ConsoliAds: rewarded video placement " + placement);
 		Placements.Add(placement);
-
-		ShowResult result = ShowResult.Finished;
-		if (result == ShowResult.Finished && onRewardedVideoAdCompletedEvent != null)
+		if (onRewardedVideoAdCompletedEvent != null)
 			onRewardedVideoAdCompletedEvent();
 	}
 }
@@ -98,12 +95,6 @@ namespace UnityEngine.Purchasing
 			if (failed != null) failed.Invoke(listener, new object[] { sku });
 		}
 	}
-}
-
-namespace UnityEngine.Advertisements
-{
-	/// <summary>How an ad ended; the stand-in's rewarded videos always finish.</summary>
-	public enum ShowResult { Failed, Skipped, Finished }
 }
 
 namespace GoogleMobileAds.Api

@@ -244,7 +244,7 @@ public class EffectsTests : GameTest
         {
             string shown = text.text;
             seen.Add(shown);
-            Assert.InRange(int.Parse(shown), 75, 85);
+            Assert.InRange(int.Parse(shown), 75, 84);
             Host.Run(4.9f);
             Assert.Equal(shown, text.text);
             Host.Run(0.1f);

@@ -40,7 +40,6 @@ namespace UnityEngine
             foreach (ParticleSystem p in withChildren ? GetComponentsInChildren<ParticleSystem>() : new[] { this }) p.Play();
         }
 
-        public void Stop() { aliveUntil = -1; }
 
         public bool IsAlive(bool withChildren = true)
         {
@@ -51,11 +50,7 @@ namespace UnityEngine
     public class Animation : Behaviour
     {
         string playing;
-        public bool Play(string animation)
-        {
-            playing = animation;
-            return true;
-        }
+        public void Play(string animation) { playing = animation; }
         public bool IsPlaying(string animation) { return enabled && playing == animation; }
     }
 

@@ -19,7 +19,6 @@ namespace UnityEngine
             return ReferenceEquals(a, b);
         }
         public static bool operator !=(Object a, Object b) { return !(a == b); }
-        public static implicit operator bool(Object o) { return o != null; }
         public override bool Equals(object o) { return o is Object && this == (Object)o; }
         public override int GetHashCode() { return base.GetHashCode(); }
         public override string ToString() { return name; }
@@ -58,7 +57,6 @@ namespace UnityEngine
         public Transform transform { get; private set; }
         public GameObject gameObject { get { return this; } }
 
-        public GameObject() : this("New Game Object") { }
         public GameObject(string name)
         {
             this.name = name;
@@ -171,13 +169,11 @@ namespace UnityEngine
         }
 
         public void StopCoroutine(System.Collections.IEnumerator routine) { Engine.coroutines.RemoveAll(c => c.owner == this && c.routine == routine); }
-        public void StopCoroutine(string methodName) { Engine.coroutines.RemoveAll(c => c.owner == this && c.methodName == methodName); }
         public void StopAllCoroutines() { Engine.coroutines.RemoveAll(c => c.owner == this); }
 
         public void Invoke(string methodName, float time) { Engine.invokes.Add(new Engine.Pending(this, methodName, Time.time + time, -1)); }
         public void InvokeRepeating(string methodName, float time, float repeatRate) { Engine.invokes.Add(new Engine.Pending(this, methodName, Time.time + time, repeatRate)); }
         public void CancelInvoke() { Engine.invokes.RemoveAll(p => p.owner == this); }
-        public void CancelInvoke(string methodName) { Engine.invokes.RemoveAll(p => p.owner == this && p.method == methodName); }
     }
 
     public sealed class Coroutine
@@ -189,9 +185,7 @@ namespace UnityEngine
         internal int resumeFrame;
     }
 
-    public class YieldInstruction { }
-
-    public sealed class WaitForSeconds : YieldInstruction
+    public sealed class WaitForSeconds
     {
         internal float seconds;
         public WaitForSeconds(float seconds) { this.seconds = seconds; }

@@ -28,7 +28,7 @@ namespace UnityEngine
         internal static void Reset() { timeD = realD = 0; dt = udt = 0; scale = 1; }
     }
 
-    public enum KeyCode { None = 0, Escape = 27 }
+    public enum KeyCode { Escape = 27 }
 
     public static class Input
     {
@@ -179,7 +179,6 @@ namespace UnityEngine.SceneManagement
     public struct Scene
     {
         public string name { get; internal set; }
-        public int buildIndex { get; internal set; }
     }
 
     public static class SceneManager
@@ -195,7 +194,7 @@ namespace UnityEngine.SceneManagement
 
         public static Scene GetActiveScene()
         {
-            return new Scene { name = Engine.activeScene, buildIndex = Engine.buildOrder.IndexOf(Engine.activeScene) };
+            return new Scene { name = Engine.activeScene };
         }
     }
 }
