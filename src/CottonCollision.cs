@@ -32,12 +32,12 @@ public class CottonCollision : MonoBehaviour {
 			cutColor.a -= 0.2f;
 			cut.color = cutColor;
 
-			if (gelColor.a <= 0) {
+			if (gelColor.a < 0.01f) {
 				// Disabling the collider means a cleared spot cannot be counted twice.
 				collider.enabled = false;
 			}
 
-			if (gelColor.a <= 0) {
+			if (gelColor.a < 0.01f) {
 				collisionNo++;
 				ToolBar.instance.FillBar (collisionNo);
 

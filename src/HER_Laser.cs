@@ -22,6 +22,7 @@ public class HER_Laser : MonoBehaviour {
 
 	public Image imgLaserOn;
 	bool isEnter;
+	IEnumerator laserAnim;
 	int removeFatCount;
 
 	// Use this for initialization
@@ -110,7 +111,7 @@ public class HER_Laser : MonoBehaviour {
 	void OnTriggerEnter2D(Collider2D other) {
 		if (other.gameObject.tag == "_HeartFat") {
 			isEnter = true;
-			StartCoroutine (LaserAnimE ());
+			StartCoroutine (laserAnim = LaserAnimE ());
 			_soundController.PlayLaserSound ();
 		}
 	}
@@ -118,7 +119,7 @@ public class HER_Laser : MonoBehaviour {
 	void OnTriggerExit2D(Collider2D other) {
 		if (other.gameObject.tag == "_HeartFat") {
 			isEnter = false;
-			StopCoroutine (LaserAnimE ());
+			StopCoroutine (laserAnim);
 			// Leaves the beam image enabled after leaving the fat.
 			imgLaserOn.enabled = true;
 			_soundController.StopLaserSound ();
@@ -148,7 +149,7 @@ public class HER_Laser : MonoBehaviour {
 		Debug.Log ("FatRemoved");
 		removeFatCount++;
 		isEnter = false;
-		StopCoroutine (LaserAnimE ());
+		StopCoroutine (laserAnim);
 		if (removeFatCount > 2) {
 			MoveBack ();
 		}

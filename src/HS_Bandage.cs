@@ -129,7 +129,7 @@ public class HS_Bandage : MonoBehaviour
 			Invoke ("ChangeImages", 0.21f);
 			Invoke ("EnableTool", 0.25f);
 			for (int i = 0; i < 7; i++) {
-				bandage_hints [i].SetActive (true);
+				bandage_hints [i].SetActive (false);
 			}
 		}
 	}

@@ -44,7 +44,7 @@ public class HS_Injection : MonoBehaviour {
 			gameObject.transform.SetParent (collider.transform);
 			gameObject.tag = "Untagged";
 			iTween.MoveTo (gameObject, iTween.Hash ("position", new Vector3 (98, -107, 0), "time", 0.1f, "islocal", true));
-			iTween.RotateTo (gameObject, iTween.Hash ("z", 30f, "duration", 0.1f));
+			iTween.RotateTo (gameObject, iTween.Hash ("z", 30f, "time", 0.1f));
 			hint.SetActive (false);
 			injection_collider = collider.gameObject;
 			_sc.PlayCollisionSound();
@@ -118,7 +118,7 @@ public class HS_Injection : MonoBehaviour {
 			gameObject.GetComponent<TweenScale> ().enabled = true;
 			iTween.MoveTo (gameObject, iTween.Hash ("position", returnPosition, "time", 0.25, "islocal", true));
 			Invoke ("ChangeImages", 0.21f);
-			hint.SetActive (true);
+			hint.SetActive (false);
 			Invoke ("EnableTool", 0.25f);
 		}
 	}

@@ -47,7 +47,7 @@ public class HS_Marker : MonoBehaviour
 			// marked spot.
 			gameObject.transform.parent = collider.transform;
 			iTween.MoveTo (gameObject, iTween.Hash ("position", new Vector3(60f,-92f,0f), "time",0.1f, "islocal", true));
-			iTween.RotateTo (gameObject, iTween.Hash ("z", 30f, "duration", 0.1f));
+			iTween.RotateTo (gameObject, iTween.Hash ("z", 30f, "time", 0.1f));
 			// Switching the child off "Untagged" is what lets Marker_Drag start drawing the line.
 			moving_tool.tag = "MoveToolTag";
 			marker_collder = collider.gameObject;

@@ -41,6 +41,7 @@ public class HS_Medicine : MonoBehaviour
 			print ("Medicine Collision");
 			gameObject.GetComponent <BoxCollider2D>().enabled = false;
 			gameObject .tag="Untagged";
+			medicine_hint.SetActive (false);
 			gameObject.transform.parent = collider.transform;
 			// The anchored position is set directly rather than tweened; it is relative to the
 			// collider after the reparent above.

@@ -16,6 +16,7 @@ public class Pause : MonoBehaviour {
 		AdsController._ads.SHOW_ON_PAUSE_AD ();
 		transform.SetAsLastSibling ();
 		pauseClicked = true;
+		StopAllCoroutines ();
 		// Makes Exit.NoClick keep time stopped while this menu is open.
 		Exit.stopExitPopUp = true;
 		pausePopupParent.SetActive (true);
@@ -35,6 +36,7 @@ public class Pause : MonoBehaviour {
 	{
 		
 		Exit.stopExitPopUp = false;	
+		StopAllCoroutines ();
 		// Time restarts before the scaled 0.5 s close wait, which could not finish at scale 0.
 		Time.timeScale = 1;
 		iTween.ScaleTo (popup.gameObject, iTween.Hash ("scale", Vector3.zero, "time", 0.2f, "islocal", true, "easetype", iTween.EaseType.linear,"ignoreTimeScale",true));

@@ -156,7 +156,10 @@ public class SoundController : MonoBehaviour {
 
     public void ClickBP()
     {
-        bpClick.Play();
+        if (MyUtils.GetBool(MyConstants.SFX_KEY_SOUND))
+        {
+            bpClick.Play();
+        }
     }
 
     /// <summary>

@@ -26,14 +26,14 @@ public class TissueCollider : MonoBehaviour {
 			bloodColor.a -= 0.2f;
 			blood.color = bloodColor;
 
-			if (bloodColor.a <= 0) {
+			if (bloodColor.a < 0.01f) {
 				// The collider and hint go off once a spot is clear, so it cannot be counted
 				// again.
 				collider.enabled = false;
 				collider.transform.parent.FindChild ("hint").GetComponent<UnityEngine.UI.Image> ().enabled = false;
 			}
 
-			if (bloodColor.a <= 0) {
+			if (bloodColor.a < 0.01f) {
 				collisionNo++;
 				ToolBar.instance.FillBar (collisionNo);
 

@@ -18,6 +18,7 @@ public class VALVE_MovingTool : MonoBehaviour
 		if (this.gameObject.tag != "Untagged") {
 			moving_tool.GetComponent<Image> ().enabled = true;
 			DestroyImmediate (GetComponent<iTween>());
+			DestroyImmediate (moving_tool.GetComponent<iTween>());
 			// Brings the grandparent to the end of the sibling list so it draws over the other UI
 			// while dragging.
 			this.gameObject.transform.parent.parent.SetAsLastSibling();

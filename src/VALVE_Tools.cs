@@ -67,7 +67,7 @@ public class VALVE_Tools : MonoBehaviour {
 			Vector3 scale = tool.transform.localScale;
 			 // Pulses 0.1 larger until a drag's BeginDrag destroys the iTween.
 			 iTween.ScaleTo(tool, 
-				iTween.Hash( "scale", new Vector3(scale.x + 0.1f, scale.x + 0.1f, scale.x + 0.1f),
+				iTween.Hash( "scale", new Vector3(scale.x + 0.1f, scale.y + 0.1f, scale.z + 0.1f),
 				 "time",0.15f, "islocal", true, "looptype", iTween.LoopType.pingPong));
 
 			
@@ -80,7 +80,7 @@ public class VALVE_Tools : MonoBehaviour {
 
 
 		FinishParticles.transform.parent = collider.transform;
-		FinishParticles.transform.localPosition = collider.transform.localPosition;
+		FinishParticles.transform.localPosition = Vector3.zero;
 		FinishParticles.Play();
 
 	}

@@ -19,6 +19,10 @@ public class exampleScript :MonoBehaviour , IGSSInAppPurchases {
 
 	}
 
+	void OnDestroy () {
+		ConsoliAds.onRewardedVideoAdCompletedEvent -= onRewardedVideoAdCompleted;
+	}
+
 	public void purchaseIAppItem(){
 		// Passing this makes this object the receiver of PurchaseSuccessful or PurchaseFailed for
 		// that SKU.

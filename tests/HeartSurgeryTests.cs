@@ -70,6 +70,7 @@ public partial class HeartSurgeryTests : GameTest
         T.EnableTool(12);
         var md = Get<HS_Medicine>(12);
         Drop(tool[12], spot["MedicineCollider"]);
+        Assert.False(md.medicine_hint.activeSelf);
         Host.Run(1.8f);
         Assert.Equal(1, md.medicine.canvasRenderer.GetAlpha());
         Assert.False(On(13));

@@ -249,8 +249,16 @@ public class MenuTests : GameTest
         Assert.False(pause.pausePopupParent.activeSelf);
         Assert.Equal(Vector3.zero, pause.popup.transform.localScale);
 
+        // Resume before the freeze, then pause again before the close: neither pending step runs.
+        pause.PauseClicked();
+        Host.Run(0.1f);
+        pause.ResumeClick();
+        Host.Run(0.4f);
+        Assert.Equal(1, Time.timeScale);
         pause.PauseClicked();
         Host.Run(0.3f);
+        Assert.True(pause.pausePopupParent.activeSelf);
+        Assert.Equal(0, Time.timeScale);
         pause.Home();
         Host.Frame();
         Assert.Equal("SelectionScreen", Scene);
