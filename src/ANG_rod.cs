@@ -171,9 +171,9 @@ public class ANG_rod : MonoBehaviour {
 	/// the popup at 1.5 s, after the rod has started to leave.
 	/// </summary>
 	public void CompressGandagi() {
-		iTween.ScaleTo (baloon.gameObject, iTween.Hash ("scale", new Vector3 (.29f, 1, 1), "time", 1f, "islocal", true, "easetype", iTween.EaseType.linear));
+		iTween.ScaleTo (baloon, iTween.Hash ("scale", new Vector3 (.29f, 1, 1), "time", 1f, "islocal", true, "easetype", iTween.EaseType.linear));
 
-		iTween.ScaleTo (jaali.gameObject, iTween.Hash ("scale", new Vector3 (.39f, 1, 1), "time", 1f, "islocal", true, "easetype", iTween.EaseType.linear));
+		iTween.ScaleTo (jaali, iTween.Hash ("scale", new Vector3 (.39f, 1, 1), "time", 1f, "islocal", true, "easetype", iTween.EaseType.linear));
 
 		pumpObj.transform.localScale = Vector3.zero;
 

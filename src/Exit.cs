@@ -43,7 +43,7 @@ public class Exit : MonoBehaviour {
 		transform.SetAsLastSibling ();
 		exitPopupParent.SetActive (true);
 		// ignoreTimeScale lets the tween run while the time scale is 0.
-		iTween.ScaleTo (popup.gameObject, iTween.Hash ("scale", Vector3.one, "time", 0.2f, "islocal", true, "easetype", iTween.EaseType.linear,"ignoreTimeScale",true));
+		iTween.ScaleTo (popup, iTween.Hash ("scale", Vector3.one, "time", 0.2f, "islocal", true, "easetype", iTween.EaseType.linear,"ignoreTimeScale",true));
 		StartCoroutine (AnimStopE (0f));
 	}
 
@@ -64,7 +64,7 @@ public class Exit : MonoBehaviour {
 		if(Pause.pauseClicked)
 		{
 			
-			iTween.ScaleTo (popup.gameObject, iTween.Hash ("scale", Vector3.zero, "time", 0.2f, "islocal", true, "easetype", iTween.EaseType.linear,"ignoreTimeScale",true));
+			iTween.ScaleTo (popup, iTween.Hash ("scale", Vector3.zero, "time", 0.2f, "islocal", true, "easetype", iTween.EaseType.linear,"ignoreTimeScale",true));
 
 			// stopExitPopUp means the pause menu is open, so time stays stopped. Real time is
 			// polled because scaled waits would never end.

@@ -78,8 +78,8 @@ public class HB_Vacumm : MonoBehaviour
 		/// </summary>
 		IEnumerator SuckerAnimation (GameObject collider)
 		{
-				iTween.ScaleTo (collider.gameObject, iTween.Hash ("scale", Vector3.zero, "time", 0.2f, "islocal", true, "easetype", iTween.EaseType.linear));
-				iTween.MoveTo (collider.gameObject, iTween.Hash ("position", new Vector3 (-100, 250, 0), "time", 0.2f, "islocal", true, "easetype", iTween.EaseType.linear));
+				iTween.ScaleTo (collider, iTween.Hash ("scale", Vector3.zero, "time", 0.2f, "islocal", true, "easetype", iTween.EaseType.linear));
+				iTween.MoveTo (collider, iTween.Hash ("position", new Vector3 (-100, 250, 0), "time", 0.2f, "islocal", true, "easetype", iTween.EaseType.linear));
 
 
 				yield return new WaitForSeconds (0.1f);

@@ -153,7 +153,7 @@ public class HER_SubManager : MonoBehaviour {
 	}
 
 	void RemovedPipe(){
-		iTween.MoveTo(electricShock.gameObject, iTween.Hash ("position", new Vector3(0, -486, 0), "time", 0.5f, "islocal", true,"easetype",iTween.EaseType.linear));
+		iTween.MoveTo(electricShock, iTween.Hash ("position", new Vector3(0, -486, 0), "time", 0.5f, "islocal", true,"easetype",iTween.EaseType.linear));
 		Debug.Log("now remove Pipe");
 		// HER_WallPipe reads this flag, so from here on a tap on a pipe pulls it out.
 		isGameplayDone = true;

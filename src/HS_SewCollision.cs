@@ -15,8 +15,8 @@ public class HS_SewCollision : MonoBehaviour
 	void Start()
 	{
 		tray_sew = gameObject.transform.parent.gameObject;
-		_manager = FindObjectOfType<HS_Tools> ().GetComponent<HS_Tools> ();
-		_sew = FindObjectOfType<HS_Sew> ().GetComponent<HS_Sew> ();
+		_manager = FindObjectOfType<HS_Tools> ();
+		_sew = FindObjectOfType<HS_Sew> ();
 		_sc = FindObjectOfType<SoundController> ();
 	}
 

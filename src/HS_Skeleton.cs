@@ -19,8 +19,8 @@ public class HS_Skeleton : MonoBehaviour
 
 	void Start()
 	{
-		_manager = FindObjectOfType<HS_Tools> ().GetComponent<HS_Tools> ();
-		_tray = FindObjectOfType<HS_Handtray> ().GetComponent<HS_Handtray> ();
+		_manager = FindObjectOfType<HS_Tools> ();
+		_tray = FindObjectOfType<HS_Handtray> ();
 		_sc = FindObjectOfType<SoundController> ();
 	}
 

@@ -17,7 +17,7 @@ public class HS_StrecherCollision : MonoBehaviour
 	void Start()
 	{
 		tray_strecher = gameObject.transform.parent.gameObject;
-		_manager = FindObjectOfType<HS_Tools> ().GetComponent<HS_Tools> ();
+		_manager = FindObjectOfType<HS_Tools> ();
 		_sc = FindObjectOfType<SoundController> ();
 	}
 

@@ -41,7 +41,7 @@ public class HS_Tissue : MonoBehaviour
 		tissue_color.a = 0f;
 		bloodytissue_img.color = tissue_color;
 		bloodytissue_img.enabled = true;
-		_manager = FindObjectOfType<HS_Tools> ().GetComponent<HS_Tools> ();
+		_manager = FindObjectOfType<HS_Tools> ();
 
 		_sc = FindObjectOfType<SoundController> ();
 	}

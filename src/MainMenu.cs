@@ -73,7 +73,7 @@ public class MainMenu : MonoBehaviour {
             MyConstants.SPLASH_SUPERHERO = 0;
         }
 
-        sideCharacter.transform.GetChild(MyConstants.SPLASH_SUPERHERO).gameObject.SetActive(true);
+        sideCharacter.GetChild(MyConstants.SPLASH_SUPERHERO).gameObject.SetActive(true);
 	}
 
 	public void Play()

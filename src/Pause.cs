@@ -25,7 +25,7 @@ public class Pause : MonoBehaviour {
 
 	IEnumerator PausePopupEnableDelay()
 	{
-		iTween.ScaleTo (popup.gameObject, iTween.Hash ("scale", Vector3.one, "time", 0.2f, "islocal", true, "easetype", iTween.EaseType.linear,"ignoreTimeScale",true));
+		iTween.ScaleTo (popup, iTween.Hash ("scale", Vector3.one, "time", 0.2f, "islocal", true, "easetype", iTween.EaseType.linear,"ignoreTimeScale",true));
 		// Scaled wait, which finishes because time is still running. Time freezes only after the
 		// 0.2 s grow tween.
 		yield return new WaitForSeconds (0.2f);
@@ -39,7 +39,7 @@ public class Pause : MonoBehaviour {
 		StopAllCoroutines ();
 		// Time restarts before the scaled 0.5 s close wait, which could not finish at scale 0.
 		Time.timeScale = 1;
-		iTween.ScaleTo (popup.gameObject, iTween.Hash ("scale", Vector3.zero, "time", 0.2f, "islocal", true, "easetype", iTween.EaseType.linear,"ignoreTimeScale",true));
+		iTween.ScaleTo (popup, iTween.Hash ("scale", Vector3.zero, "time", 0.2f, "islocal", true, "easetype", iTween.EaseType.linear,"ignoreTimeScale",true));
 		StartCoroutine (PausePopUpCloseDelay ());
 	}
 

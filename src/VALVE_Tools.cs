@@ -45,7 +45,7 @@ public class VALVE_Tools : MonoBehaviour {
 	public void EnableTool(int tool_no){
 		
 		tools[tool_no].transform.SetAsLastSibling();
-		tool = tools[tool_no].gameObject;
+		tool = tools[tool_no];
 		
 		tool.tag = "Move";
 
