@@ -93,7 +93,7 @@ public class HS_Skeleton : MonoBehaviour
 	{
 		if (gameObject.tag != "Untagged") {
 			iTween.RotateTo (gameObject, iTween.Hash ("z", returnRotation, "time", 0.25f, "islocal", true));
-			iTween.MoveTo (gameObject, iTween.Hash ("position", new Vector3 (returnPosition.x, returnPosition.y, returnPosition.z), "time", 0.25f, "islocal", true));
+			iTween.MoveTo (gameObject, iTween.Hash ("position", returnPosition, "time", 0.25f, "islocal", true));
 		}
 	}
 }

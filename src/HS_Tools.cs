@@ -133,7 +133,7 @@ public class HS_Tools : MonoBehaviour {
         iTween.ScaleTo(tool, iTween.Hash("scale", new Vector3(tool_scale.x + 0.2f, tool_scale.y + 0.2f, tool_scale.z + 2), "time", 0.15f, "islocal", true, "easetype", iTween.EaseType.linear));
         yield return new WaitForSeconds(0.16f);
 
-        iTween.ScaleTo(tool, iTween.Hash("scale", new Vector3(tool_scale.x, tool_scale.y, tool_scale.z), "time", 0.15f, "islocal", true, "easetype", iTween.EaseType.linear));
+        iTween.ScaleTo(tool, iTween.Hash("scale", tool_scale, "time", 0.15f, "islocal", true, "easetype", iTween.EaseType.linear));
     }
 
     public void ShowWellDonePopup()

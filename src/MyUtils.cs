@@ -46,8 +46,7 @@ public class MyUtils : MonoBehaviour {
     /// </summary>
     public static bool GetBool(string key)
     {
-       int val = PlayerPrefs.GetInt(key);
-        if (val == 1)
+        if (PlayerPrefs.GetInt(key) == 1)
         {
             return true;
         }

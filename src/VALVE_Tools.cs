@@ -96,7 +96,7 @@ public class VALVE_Tools : MonoBehaviour {
 
 		yield return new WaitForSeconds(0.15f);
 		iTween.ScaleTo(tool, iTween.Hash( 
-		"scale", new Vector3(tool_scale.x, tool_scale.y, tool_scale.z ),"time", 0.15f, "islocal", true, "easetype", iTween.EaseType.linear));
+		"scale", tool_scale,"time", 0.15f, "islocal", true, "easetype", iTween.EaseType.linear));
 
 	}
 
