@@ -47,11 +47,11 @@ public class Exit : MonoBehaviour {
 		StartCoroutine (AnimStopE (0f));
 	}
 
-	IEnumerator AnimStopE(float time)
+	IEnumerator AnimStopE(float timeScale)
 	{
 		// Yields once before applying the time scale, so the popup tween starts first.
 		yield return new WaitForSeconds (0f);
-		Time.timeScale = time;
+		Time.timeScale = timeScale;
 	}
 
 	public void YesClick()
@@ -69,7 +69,7 @@ public class Exit : MonoBehaviour {
 			// stopExitPopUp means the pause menu is open, so time stays stopped. Real time is
 			// polled because scaled waits would never end.
 			if (stopExitPopUp == true) {
-				StartCoroutine (wait5sec ());
+				StartCoroutine (ExitPopupCloseRealtimeDelay ());
 			} else {
 				Time.timeScale = 1;
 				// 0.21 s lets the 0.2 s shrink tween finish before hiding.
@@ -85,7 +85,7 @@ public class Exit : MonoBehaviour {
 
 	}
 
-	IEnumerator wait5sec()
+	IEnumerator ExitPopupCloseRealtimeDelay()
 	{
 		float start = Time.realtimeSinceStartup;
 		while(Time.realtimeSinceStartup < start + 0.5f)

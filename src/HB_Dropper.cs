@@ -19,7 +19,7 @@ public class HB_Dropper : MonoBehaviour
 		HB_Artery _artery;
 		public GameObject[] dropper_hints;
 		SoundController _sc;
-		Image this_collider;
+		Image spot_img;
 		// Use this for initialization
 		void Start ()
 		{
@@ -46,7 +46,7 @@ public class HB_Dropper : MonoBehaviour
 						// Tags the dropper body so DropperPress accepts one tap.
 						moving_tool.tag = "MoveToolTag";	
 
-						this_collider = collider.GetComponent<Image> ();
+						spot_img = collider.GetComponent<Image> ();
 						// Counts spots reached; DropperBack retires the tool at 2.
 						collision_no++;
 						collider.transform.GetChild (0).GetComponent<Image> ().enabled = false;
@@ -84,7 +84,7 @@ public class HB_Dropper : MonoBehaviour
 				yield return new WaitForSeconds (0.21f);
 				drop.GetComponent<Image> ().CrossFadeAlpha (0f, 0.5f, false);
 				yield return new WaitForSeconds (0.2f);
-				this_collider.CrossFadeAlpha (0f, 0.5f, false);
+				spot_img.CrossFadeAlpha (0f, 0.5f, false);
 				DropperBack ();
 		
 				

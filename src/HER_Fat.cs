@@ -8,7 +8,7 @@ public class HER_Fat : MonoBehaviour
     private bool        isDone;
     public GameObject   particle;
     private SoundController _sc;
-    private float a = 1;
+    private float alpha = 1;
 
     // Use this for initialization
     void Start()
@@ -29,9 +29,9 @@ public class HER_Fat : MonoBehaviour
     {
         if (other.gameObject.name == "LaserFatBurner" && !isDone)
         {
-            imgOfFat.CrossFadeAlpha(a, 0.2f, true);
-            a -= 0.01f;
-            if (a < 0.1f)
+            imgOfFat.CrossFadeAlpha(alpha, 0.2f, true);
+            alpha -= 0.01f;
+            if (alpha < 0.1f)
             {
                 // isDone makes the removal, hint and particles fire only once.
                 isDone = true;

@@ -111,11 +111,11 @@ public class HS_HeartMachine : MonoBehaviour {
 			gameObject.GetComponent<BoxCollider2D> ().enabled = false;
 			collider.GetComponent<BoxCollider2D> ().enabled = false;
 			iTween.MoveTo (gameObject, iTween.Hash ("position", new Vector3 (-50, -167, 0), "time", 0.1f, "islocal", true));
-			int j = int.Parse (gameObject.name);
+			int pipeNo = int.Parse (gameObject.name);
 			// Names below 4 bring out the next pipe; name 4 means the last pipe is set, so the
 			// heartbeat and the tray or popup start.
-			if (j != 4) {
-				BringPipe (j);
+			if (pipeNo != 4) {
+				BringPipe (pipeNo);
 			} else {
 				// Plays the heartbeat loop every half second from now on.
 				InvokeRepeating ("heartbeat_start", 0.5f, 0.5f);

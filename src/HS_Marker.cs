@@ -19,7 +19,7 @@ public class HS_Marker : MonoBehaviour
 
 	public GameObject hint;
 
-	GameObject marker_collder;
+	GameObject marker_collider;
 	SoundController _sc;
 
 	void Start () 
@@ -50,7 +50,7 @@ public class HS_Marker : MonoBehaviour
 			iTween.RotateTo (gameObject, iTween.Hash ("z", 30f, "time", 0.1f));
 			// Switching the child off "Untagged" is what lets Marker_Drag start drawing the line.
 			moving_tool.tag = "MoveToolTag";
-			marker_collder = collider.gameObject;
+			marker_collider = collider.gameObject;
 			_sc.PlayCollisionSound ();
 		}
 	}
@@ -76,7 +76,7 @@ public class HS_Marker : MonoBehaviour
 					moving_tool.tag = "Untagged";
 					StartCoroutine (MarkerMoveBack ());
 					_manager.StartCoroutine ("Pop", this.gameObject);
-					_manager.PlayFinishParticles (marker_collder, new Vector3 (0f, -250f, -10f));
+					_manager.PlayFinishParticles (marker_collider, new Vector3 (0f, -250f, -10f));
 				}
 			
 			}

@@ -57,7 +57,7 @@ public class HS_Scissor : MonoBehaviour
 		}
 	}
 
-	IEnumerator ScissorAnimation(GameObject c)
+	IEnumerator ScissorAnimation(GameObject coll)
 	{
 		yield return new WaitForSeconds (0.5f);
 		_sc.PlayScissorCuttingSound ();
@@ -74,7 +74,7 @@ public class HS_Scissor : MonoBehaviour
 		tween2.enabled = true;
 		tween2.duration = 0.2f;
 		tween2.style=UITweener.Style.PingPong;
-		c.transform.GetChild (0).GetComponent <Image>().enabled=true;
+		coll.transform.GetChild (0).GetComponent <Image>().enabled=true;
 		yield return new WaitForSeconds (0.4f);
 		_sc.PlayScissorCuttingSound ();
 		yield return new WaitForSeconds(0.4f);
@@ -84,12 +84,12 @@ public class HS_Scissor : MonoBehaviour
 		// Exactly 4 cuts finish the step, matching the 4 entries read from scissor_hints.
 		if (cut == 4) 
 		{
-			sCollider_parent= c.transform.parent.gameObject;
+			sCollider_parent= coll.transform.parent.gameObject;
 			_manager.PlayFinishParticles (sCollider_parent, new Vector3 (0f, -50f, -10f));
 			StartCoroutine (ScissorBack ());
 			_heart.StopHeartBeat();
 			// The spots' shared parent moves under heartParent.
-			c.transform.parent.parent = heartParent.transform;
+			coll.transform.parent.parent = heartParent.transform;
 			_manager.StartCoroutine ("Pop",this.gameObject);
 		} 
 		else 

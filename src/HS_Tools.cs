@@ -152,10 +152,10 @@ public class HS_Tools : MonoBehaviour {
         {
             MyUtils.SetBool(MyConstants.CHAR_3_UNLOCKED, true);
         }
-        Invoke("ShowUnityAd", 1);
+        Invoke("ShowSuccessAd", 1);
     }
 
-    void ShowUnityAd()
+    void ShowSuccessAd()
     {
         AdsController._ads.SHOW_ON_SUCCESS();
     }

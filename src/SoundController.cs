@@ -82,7 +82,7 @@ public class SoundController : MonoBehaviour {
 
     public static SoundController _SC;
 
-    bool isAmbSiren;
+    bool isAmbSirenMuted;
 
     void Awake()
     {
@@ -468,20 +468,20 @@ public class SoundController : MonoBehaviour {
 
     /// <summary>
     /// Lowers the volume in steps of 0.01 inside a single frame, so the siren drops to silence at
-    /// once rather than fading out. Once isAmbSiren is true, later calls do nothing and the volume
-    /// is never restored.
+    /// once rather than fading out. Once isAmbSirenMuted is true, later calls do nothing and the
+    /// volume is never restored.
     /// </summary>
     public void StopAmbSiren()
     {
         print("Stopping!");
-        while(!isAmbSiren)
+        while(!isAmbSirenMuted)
         {
             _ambSiren.volume -= 0.01f;
             // This relies on the volume landing on exactly 0. AudioSource clamps volume to the
             // range 0 to 1.
             if(_ambSiren.volume == 0)
             {
-                isAmbSiren = true;
+                isAmbSirenMuted = true;
             }
         }
     }

@@ -15,7 +15,7 @@ public class Tool_HintText : MonoBehaviour
 		private string strOfTxt;
 		private Animator txtAnim;
 
-		float wordsPerSecond = 2.0f; // set for editing ease
+		float charactersPerSecond = 2.0f; // set for editing ease
 
 		void Start ()
 		{
@@ -36,10 +36,10 @@ public class Tool_HintText : MonoBehaviour
 		void Update ()
 		{
 				if (textAnimBool) {
-						// Multiplied by 8 and wordsPerSecond 2, about 16 characters appear per
+						// Multiplied by 8 and charactersPerSecond 2, about 16 characters appear per
 						// second.
 						timeElapsed += Time.deltaTime * 8;
-						txtString.text = GetWords (strOfTxt, timeElapsed * wordsPerSecond);
+						txtString.text = GetCharacters (strOfTxt, timeElapsed * charactersPerSecond);
 
 				}
 		}
@@ -66,11 +66,11 @@ public class Tool_HintText : MonoBehaviour
 		}
 
 		/// <summary>
-		/// Counts characters, not words: wordCount 3.5 returns the first 3 characters.
+		/// characterCount 3.5 returns the first 3 characters.
 		/// </summary>
-		string GetWords (string text, float wordCount)
+		string GetCharacters (string text, float characterCount)
 		{
-				float count = wordCount;
+				float count = characterCount;
 
 				for (int i = 0; i < text.Length; i++) {
 						count--;

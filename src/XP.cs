@@ -30,12 +30,12 @@ public class XP : MonoBehaviour {
 	/// changes.
 	/// </summary>
 	public void IncreaseXP () {
-		int k =  MyUtils.GetInt(MyConstants.XP);
-		k += 10;
-		print(k);
-		MyUtils.SetInt(MyConstants.XP, k);
+		int xp =  MyUtils.GetInt(MyConstants.XP);
+		xp += 10;
+		print(xp);
+		MyUtils.SetInt(MyConstants.XP, xp);
 
-		XPtext.text = k.ToString();
+		XPtext.text = xp.ToString();
 
 		StartCoroutine(XPAnim());
 	}
