@@ -102,7 +102,7 @@ public class HER_SubManager : MonoBehaviour {
 	public void InjectionDone(){
 		Debug.Log("InjectionDoneManager");
 		gelTubeTool.GetComponent<TweenScale>().enabled = true;
-		gelTubeTool.GetComponent<HER_GelTube>().canMove = true;;
+		gelTubeTool.GetComponent<HER_GelTube>().canMove = true;
 	}
 
 	public void GelDirtRemoved(){
@@ -142,7 +142,7 @@ public class HER_SubManager : MonoBehaviour {
 			imgOfElectricShock.sprite = shockSprites[2];
 			yield return new WaitForSeconds(pumpDelay);
 			imgOfElectricShock.sprite = shockSprites[1];
-			yield return new WaitForSeconds(pumpDelay);;
+			yield return new WaitForSeconds(pumpDelay);
 		}
 		imgOfElectricShock.enabled = false;
 		StartCoroutine(HeartAnimE());

@@ -117,7 +117,7 @@ public class MainMenu : MonoBehaviour {
 
 	public void MoreGames()
 	{
-		Application.OpenURL ("https://play.google.com/store/apps/developer?id=Example+Studio");
+		Application.OpenURL (MyConstants.MORE_URL);
 	}
 
 	public void PrivacyClicked() {
